@@ -1504,7 +1504,7 @@ namespace ChequebookManager
                 fieldNameValue = "";
 
             if (fieldNameValue.ToString() == "")
-                return new object[] { GetMinFieldID(tableName, fieldID) };
+                return new object[] { GetMinFieldID(tableName, fieldID, fieldID2, fieldNameValue2) };
             StringBuilder sb = new StringBuilder();
             sb.Append("SELECT TOP 1 ").Append(" ").Append(fieldID).Append(" FROM ");
             sb.Append(tableName).Append(" WHERE ").Append(fieldID).Append(">");
@@ -1532,7 +1532,7 @@ namespace ChequebookManager
                 fieldNameValue = "";
 
             if (fieldNameValue.ToString() == "")
-                return new object[] { GetMinFieldID(tableName, fieldID) };
+                return new object[] { GetMinFieldID(tableName, fieldID, fieldID2, fieldNameValue2) };
             StringBuilder sb = new StringBuilder();
             sb.Append("SELECT TOP 1 ").Append(" ").Append(fieldID).Append(" FROM ");
             sb.Append(tableName).Append(" WHERE ").Append(fieldID).Append(">");
@@ -1616,7 +1616,7 @@ namespace ChequebookManager
                 fieldNameValue = "";
 
             if (fieldNameValue.ToString() == "")
-                return new object[] { GetMaxFieldID(tableName, fieldID) };
+                return new object[] { GetMaxFieldID(tableName, fieldID, fieldID2, fieldNameValue2) };
 
             StringBuilder sb = new StringBuilder();
             sb.Append("SELECT TOP 1 ").Append(" ").Append(fieldID).Append(" FROM ");
@@ -1645,7 +1645,7 @@ namespace ChequebookManager
                 fieldNameValue = "";
 
             if (fieldNameValue.ToString() == "")
-                return new object[] { GetMaxFieldID(tableName, fieldID) };
+                return new object[] { GetMaxFieldID(tableName, fieldID, fieldID2, fieldNameValue2) };
 
             StringBuilder sb = new StringBuilder();
             sb.Append("SELECT TOP 1 ").Append(" ").Append(fieldID).Append(" FROM ");
@@ -1708,6 +1708,8 @@ namespace ChequebookManager
         }
         public static bool BackupDatabaseToDisk(string fileName)
         {
+            DatabaseHelper.DBConnection.Close();
+            File.Copy(Application.UserAppDataRegistry.GetValue("DBPath").ToString(), fileName, true);
             return true;
             
 

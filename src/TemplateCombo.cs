@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using Infragistics.Win.Misc;
 
 namespace ChequebookManager
 {

@@ -1,0 +1,125 @@
+// Stand-in for the Jet OLE DB provider, which Mono lacks: commands and the data adapter. The Jet
+// SQL that SQLite does not know is turned into SQLite's; the rest is passed on as it is.
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Text.RegularExpressions;
+using Mono.Data.Sqlite;
+
+namespace System.Data.OleDb
+{
+    public class OleDbCommand
+    {
+        internal const string DateFormat = "yyyy-MM-dd HH:mm:ss";
+
+        private static readonly Regex Top = new Regex(@"^\s*SELECT\s+TOP\s+(\d+)\s", RegexOptions.IgnoreCase);
+        // The day-first form UILib.ToSqlDateTimeString writes.
+        private static readonly Regex JetDate = new Regex(@"'\d{1,2}-\d{1,2}-\d{4} \d{1,2}:\d{1,2}:\d{1,2}'");
+        private static readonly Regex AlterColumn = new Regex(@"^\s*ALTER\s+TABLE\s+(\w+)\s+ALTER\s+COLUMN\s+(\w+)\s+(.+?)\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex AddBitColumn = new Regex(@"\sADD\s+COLUMN\s+\w+\s+BIT\s*$", RegexOptions.IgnoreCase);
+
+        private readonly Match alterColumn;
+
+        public OleDbCommand(string cmdText, OleDbConnection connection)
+            : this(cmdText, connection, null)
+        {
+        }
+
+        public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction)
+        {
+            alterColumn = AlterColumn.Match(cmdText);
+            Sqlite = new SqliteCommand(ToSqlite(cmdText), connection.Sqlite, transaction == null ? null : transaction.Sqlite);
+            Parameters = new OleDbParameterCollection(Sqlite.Parameters);
+        }
+
+        internal SqliteCommand Sqlite { get; private set; }
+
+        public OleDbParameterCollection Parameters { get; private set; }
+
+        private static string ToSqlite(string sql)
+        {
+            Match top = Top.Match(sql);
+            if (top.Success)
+                sql = "SELECT " + sql.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
+            // Jet stores a date; kept in this sortable form, SQLite reads it back as a DateTime.
+            sql = JetDate.Replace(sql, delegate(Match date)
+            {
+                return "'" + DateTime.ParseExact(date.Value.Trim('\''), "d-M-yyyy H:m:s", CultureInfo.InvariantCulture).ToString(DateFormat) + "'";
+            });
+            // A Jet Yes/No column is never empty: rows already there read No.
+            if (AddBitColumn.IsMatch(sql))
+                sql += " DEFAULT 0";
+            return sql;
+        }
+
+        public object ExecuteScalar()
+        {
+            return Sqlite.ExecuteScalar();
+        }
+
+        public int ExecuteNonQuery()
+        {
+            if (!alterColumn.Success)
+                return Sqlite.ExecuteNonQuery();
+            RebuildTable(alterColumn.Groups[1].Value, alterColumn.Groups[2].Value, alterColumn.Groups[3].Value);
+            return 0;
+        }
+
+        /// <summary>SQLite cannot change a column's type: the table is made anew with it, rows kept.</summary>
+        private void RebuildTable(string table, string column, string type)
+        {
+            List<string> columns = new List<string>();
+            Sqlite.CommandText = "PRAGMA table_info([" + table + "])";
+            using (IDataReader reader = Sqlite.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    string name = reader.GetValue(1).ToString();
+                    object defaultValue = reader.GetValue(4);
+                    columns.Add("[" + name + "] " + (string.Equals(name, column, StringComparison.OrdinalIgnoreCase) ? type : reader.GetValue(2).ToString())
+                        + (defaultValue is DBNull ? "" : " DEFAULT " + defaultValue));
+                }
+            }
+            string rebuilt = "[" + table + "_rebuilt]";
+            foreach (string step in new string[] {
+                "CREATE TABLE " + rebuilt + " (" + string.Join(", ", columns.ToArray()) + ")",
+                "INSERT INTO " + rebuilt + " SELECT * FROM [" + table + "]",
+                "DROP TABLE [" + table + "]",
+                "ALTER TABLE " + rebuilt + " RENAME TO [" + table + "]" })
+            {
+                Sqlite.CommandText = step;
+                Sqlite.ExecuteNonQuery();
+            }
+        }
+    }
+
+    public class OleDbParameterCollection
+    {
+        private readonly SqliteParameterCollection parameters;
+
+        internal OleDbParameterCollection(SqliteParameterCollection parameters)
+        {
+            this.parameters = parameters;
+        }
+
+        public void Add(string parameterName, object value)
+        {
+            parameters.AddWithValue(parameterName, value);
+        }
+    }
+
+    public class OleDbDataAdapter
+    {
+        private readonly OleDbCommand selectCommand;
+
+        public OleDbDataAdapter(OleDbCommand selectCommand)
+        {
+            this.selectCommand = selectCommand;
+        }
+
+        public int Fill(DataSet dataSet)
+        {
+            return new SqliteDataAdapter(selectCommand.Sqlite).Fill(dataSet);
+        }
+    }
+}
