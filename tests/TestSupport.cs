@@ -85,7 +85,7 @@ static class TestSupport
         return row;
     }
 
-    public static DataRow Cheque(int number, string checkbookID, string payeeID, decimal amount, string status, DateTime issued)
+    public static DataRow Cheque(int number, string checkbookID, string payeeID, decimal amount, string status, DateTime issued, string expenseID = "")
     {
         DataRow row = NewRow(DatabaseHelper.GetCheckByID("0"));
         row["CheckNumber"] = number;
@@ -95,6 +95,7 @@ static class TestSupport
         row["Amount"] = amount;
         row["Status"] = status;
         row["IssueDate"] = issued;
+        row["ExpenseID"] = expenseID;
         Assert.True(DatabaseHelper.SaveNewCheck(row.Table.DataSet));
         return row;
     }
