@@ -29,9 +29,8 @@ public class DatabaseHelperTests
     public void AMissingDatabaseFileShowsAnErrorAndLoginFails()
     {
         File.Delete(FreshDatabase());
-        var boxes = AnswerBoxes(DialogResult.OK);
-        Assert.False(DatabaseHelper.Login(""));
-        Assert.Equal("Error", boxes[0]);
+        var boxes = Answering(DialogResult.OK, () => Assert.False(DatabaseHelper.Login("")));
+        Assert.Equal(new[] { "Error" }, boxes);
     }
 
     [Fact]
@@ -39,9 +38,8 @@ public class DatabaseHelperTests
     {
         FreshDatabase();
         Assert.True(DatabaseHelper.Login(""));
-        var boxes = AnswerBoxes(DialogResult.OK);
-        Assert.False(DatabaseHelper.Login("guess"));
-        Assert.Equal("Access Denied", boxes[0]);
+        var boxes = Answering(DialogResult.OK, () => Assert.False(DatabaseHelper.Login("guess")));
+        Assert.Equal(new[] { "Access Denied" }, boxes);
     }
 
     [Fact]

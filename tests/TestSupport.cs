@@ -22,8 +22,8 @@ static class TestSupport
         return path;
     }
 
-    /// <summary>Answers the next modal box with the result; the list gets its caption.</summary>
-    public static List<string> AnswerBoxes(DialogResult result)
+    /// <summary>Runs the action, answering each modal box it shows with the result; gives the boxes' captions.</summary>
+    public static List<string> Answering(DialogResult result, Action action)
     {
         List<string> captions = new List<string>();
         Timer timer = new Timer();
@@ -32,15 +32,22 @@ static class TestSupport
         {
             foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
             {
-                if (form.Modal && timer.Enabled)
+                if (form.Modal && form.DialogResult == DialogResult.None)
                 {
-                    timer.Stop();
                     captions.Add(form.Text);
                     form.DialogResult = result;
                 }
             }
         };
         timer.Start();
+        try
+        {
+            action();
+        }
+        finally
+        {
+            timer.Dispose();
+        }
         return captions;
     }
 
