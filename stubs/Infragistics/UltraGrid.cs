@@ -43,11 +43,8 @@ namespace Infragistics.Win.UltraWinGrid
         private void DataChanged()
         {
             rows = layout.MakeRows(rows, null);
-            foreach (SummarySettings summary in layout.Bands[0].Summaries.ToArray())
-            {
-                if (SummaryValueChanged != null)
-                    SummaryValueChanged(this, new SummaryValueChangedEventArgs());
-            }
+            for (int i = layout.Bands[0].Summaries.Count; i > 0 && SummaryValueChanged != null; i--)
+                SummaryValueChanged(this, new SummaryValueChangedEventArgs());
         }
 
         protected override void OnVisibleChanged(System.EventArgs e)
