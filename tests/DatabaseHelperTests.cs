@@ -245,6 +245,13 @@ public class DatabaseJobTests
         Assert.Equal(1, DatabaseHelper.GetChecksCount());
         Assert.True(DatabaseHelper.DeleteCheck("100", "CB"));
         Assert.Equal(0, DatabaseHelper.GetChecksCount());
+
+        // A cheque whose chequebook is missing is rolled back.
+        DataRow stray = NewRow(DatabaseHelper.GetCheckByID("0"));
+        stray["CheckNumber"] = 5;
+        stray["CheckbookID"] = "XX";
+        Assert.False(DatabaseHelper.SaveNewCheck(stray.Table.DataSet));
+        Assert.Equal(0, DatabaseHelper.GetChecksCount());
     }
 
     [Fact]
