@@ -278,7 +278,7 @@ public class DatabaseJobTests
     {
         FreshDatabase();
         Checkbook("CB", "Main", "Current", 100, 199);
-        Cheque(100, "CB", "Smith", 5, "Issued", March)["Being"] = "x";
+        Cheque(100, "CB", "Smith", 5, "Issued", March);
         DataRow rent = Cheque(101, "CB", "Jones", 5, "Issued", March);
         rent["Being"] = "Office rent";
         rent["Note2"] = "paid late";

@@ -55,7 +55,6 @@ static class TestSupport
     public static DataRow NewRow(DataSet empty)
     {
         DataTable table = empty.Tables[0];
-        table.Rows.Clear();
         DataRow row = table.NewRow();
         foreach (DataColumn column in table.Columns)
         {
