@@ -70,7 +70,7 @@ public class DatabaseJobTests
     {
         FreshDatabase();
         Checkbook("CB", "Main", "Current", 1, 100);
-        Template("T1", "Old", 394); // 100 mm, in version 1's units of 3.937 a millimetre
+        Template("T1", "Old", 39); // 9.906 mm, in version 1's units of 3.937 a millimetre
         var connection = DatabaseHelper.DBConnection;
         foreach (string sql in new[] { "ALTER TABLE Cheque ALTER COLUMN CheckNumber TEXT(50)",
             "ALTER TABLE Company DROP COLUMN SetupDone", "UPDATE Company SET DBVersion = @version" })
@@ -86,12 +86,12 @@ public class DatabaseJobTests
 
         DatabaseHelper.UpgradeDatabase();
         Assert.Equal(11, DatabaseHelper.GetNextCheckNumber("CB"));
-        Assert.Equal(100, Convert.ToInt32(DatabaseHelper.GetTemplateByID("T1").Tables[0].Rows[0]["StampHeight"]));
+        Assert.Equal(10, Convert.ToInt32(DatabaseHelper.GetTemplateByID("T1").Tables[0].Rows[0]["TopMargin"])); // rounded, as Jet does
         Assert.Equal(2, DatabaseHelper.GetCompanyByID("1").Tables[0].Rows[0]["DBVersion"]);
         Assert.False(DatabaseHelper.IsSetupDone());
 
         DatabaseHelper.UpgradeDatabase();
-        Assert.Equal(100, Convert.ToInt32(DatabaseHelper.GetTemplateByID("T1").Tables[0].Rows[0]["DateLeft"]));
+        Assert.Equal(10, Convert.ToInt32(DatabaseHelper.GetTemplateByID("T1").Tables[0].Rows[0]["DateLeft"]));
     }
 
     [Fact]

@@ -16,6 +16,8 @@ namespace System.Data.OleDb
         // The day-first form UILib.ToSqlDateTimeString writes.
         private static readonly Regex JetDate = new Regex(@"'\d{1,2}-\d{1,2}-\d{4} \d{1,2}:\d{1,2}:\d{1,2}'");
         private static readonly Regex AlterColumn = new Regex(@"^\s*ALTER\s+TABLE\s+(\w+)\s+ALTER\s+COLUMN\s+(\w+)\s+(.+?)\s*$", RegexOptions.IgnoreCase);
+        // A column set to itself divided by a number, as the upgrade of the print templates does.
+        private static readonly Regex DividedColumn = new Regex(@"(\w+)\s*=\s*(\1\s*/\s*[\d.]+)");
         private static readonly Regex AddBitColumn = new Regex(@"\sADD\s+COLUMN\s+\w+\s+BIT\s*$", RegexOptions.IgnoreCase);
 
         private readonly Match alterColumn;
@@ -46,6 +48,8 @@ namespace System.Data.OleDb
             {
                 return "'" + DateTime.ParseExact(date.Value.Trim('\''), "d-M-yyyy H:m:s", CultureInfo.InvariantCulture).ToString(DateFormat) + "'";
             });
+            // Jet stores a fraction put into a whole-number column rounded to the nearest whole number.
+            sql = DividedColumn.Replace(sql, "$1=ROUND($2)");
             // A Jet Yes/No column is never empty: rows already there read No.
             if (AddBitColumn.IsMatch(sql))
                 sql += " DEFAULT 0";
