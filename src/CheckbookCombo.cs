@@ -16,6 +16,8 @@ namespace ChequebookManager
 		{
 			if(disposing && components != null)
 				components.Dispose();
+			if(disposing)
+				EventHelper.EntityChanged -= new EventHandler(EventHelper_CheckbookCreated);
 
 			base.Dispose(disposing);
 		}
@@ -169,7 +171,7 @@ namespace ChequebookManager
 				{
 					if( ugr.Cells[0].Value.ToString().ToLower() == value.ToLower() )
 					{
-						ugr.Selected = true;
+						this.SelectedRow = ugr;
 						return;
 					}
 				}

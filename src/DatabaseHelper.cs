@@ -38,7 +38,8 @@ namespace ChequebookManager
                        string fileName= Path.GetDirectoryName(Application.ExecutablePath) + "\\data\\mmschequebookmgr.mdb";
                        
                        string schemaFileName = Path.GetDirectoryName(Application.ExecutablePath) + "\\dbschem.mdb";
-                       File.Copy(schemaFileName, fileName);
+                       if (!File.Exists(fileName))
+                           File.Copy(schemaFileName, fileName);
                        databaseDir = fileName;
                        
                         Application.UserAppDataRegistry.SetValue("DBPath", fileName);
@@ -432,7 +433,9 @@ namespace ChequebookManager
                 + "','" + Convert.ToByte(dr[6])+ "','" + AddSingleQuote(dr[7].ToString()) + "')";
            
             OleDbCommand cmdInsert = new OleDbCommand(strInsert, cnn, transaction);
-            int count = cmdInsert.ExecuteNonQuery();
+            int count;
+            try { count = cmdInsert.ExecuteNonQuery(); }
+            catch { transaction.Rollback(); throw; }
             transaction.Commit();
             cnn.Close();
             if (count > 0)
@@ -612,7 +615,9 @@ namespace ChequebookManager
             strInsert += "'" + AddSingleQuote(dr[1].ToString()) + "')";
 
             OleDbCommand cmdInsert = new OleDbCommand(strInsert, cnn, transaction);
-            int count = cmdInsert.ExecuteNonQuery();
+            int count;
+            try { count = cmdInsert.ExecuteNonQuery(); }
+            catch { transaction.Rollback(); throw; }
             transaction.Commit();
             cnn.Close();
             if (count > 0)
@@ -716,7 +721,9 @@ namespace ChequebookManager
                 + "','" + AddSingleQuote(dr[4].ToString()) + "')";
 
             OleDbCommand cmdInsert = new OleDbCommand(strInsert, cnn, transaction);
-            int count = cmdInsert.ExecuteNonQuery();
+            int count;
+            try { count = cmdInsert.ExecuteNonQuery(); }
+            catch { transaction.Rollback(); throw; }
             transaction.Commit();
             cnn.Close();
             if (count > 0)
@@ -822,7 +829,9 @@ namespace ChequebookManager
             OleDbConnection cnn = DatabaseHelper.DBConnection;
             OleDbTransaction transaction = cnn.BeginTransaction();
             OleDbCommand cmdInsert = new OleDbCommand(strInsert, cnn, transaction);
-            int count = cmdInsert.ExecuteNonQuery();
+            int count;
+            try { count = cmdInsert.ExecuteNonQuery(); }
+            catch { transaction.Rollback(); throw; }
             if (count > 0)
             {
                 count = 0;
@@ -992,7 +1001,9 @@ namespace ChequebookManager
             strInsert += "'" + AddSingleQuote(dr["Stamp2Left"].ToString()) + "','" + AddSingleQuote(dr["Stamp2Top"].ToString()) + "','" + AddSingleQuote(dr["Stamp2Width"].ToString()) + "','" + AddSingleQuote(dr["Stamp2Height"].ToString()) + "','" + AddSingleQuote(dr["TopMargin"].ToString()) + "','" + AddSingleQuote(dr["LeftMargin"].ToString()) + "')";
 
             OleDbCommand cmdInsert = new OleDbCommand(strInsert, cnn, transaction);
-            int count = cmdInsert.ExecuteNonQuery();
+            int count;
+            try { count = cmdInsert.ExecuteNonQuery(); }
+            catch { transaction.Rollback(); throw; }
             transaction.Commit();
             cnn.Close();
             if (count > 0)

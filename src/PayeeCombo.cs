@@ -13,6 +13,7 @@ namespace ChequebookManager
 		protected override void Dispose(bool disposing)
 		{
 			if(disposing && components != null) components.Dispose();
+			if(disposing) EventHelper.EntityChanged -= new System.EventHandler(this.EventHelper_PayeeCreated);
 
 			base.Dispose(disposing);
 		}
@@ -85,8 +86,7 @@ namespace ChequebookManager
         {
             try
             {
-                // The handler stays subscribed to the static event after disposal, so a closed
-                // form's combo must skip the reload.
+                // A combo disposed while the event is being raised must skip the reload.
                 if (this.IsDisposed) return;
                 // The event is shared by all entity types, and the sender carries the type, so
                 // only payee changes trigger a reload.
@@ -161,7 +161,7 @@ namespace ChequebookManager
 					// Matching ignores case, so "p01" selects the row whose ID is "P01".
 					if (row.Cells[0].Value.ToString().ToLower() == value.ToLower())
 					{
-						row.Selected = true;
+						this.SelectedRow = row;
 						return;
 					}
 				}

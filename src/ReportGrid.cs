@@ -161,7 +161,8 @@ namespace ChequebookManager
                     foreach (UltraGridCell cell in row.Cells)
                     {
                         if (cell.Column.DataType == typeof(int) ||
-                            cell.Column.DataType == typeof(decimal))
+                            cell.Column.DataType == typeof(decimal) ||
+                            cell.Column.DataType == typeof(float))
                         {
                             try
                             {

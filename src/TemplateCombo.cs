@@ -59,8 +59,7 @@ namespace ChequebookManager
 		{
 			try
 			{
-				// EntityChanged is static and keeps calling this handler after the control is
-				// disposed, so a disposed combo must not reload.
+				// A combo disposed while EntityChanged is being raised must not reload.
 				if (this.IsDisposed) return;
 
 				// The sender carries the entity type rather than the source object. A sender of
@@ -161,7 +160,7 @@ namespace ChequebookManager
 					// IDs match case-insensitively. A null value throws here.
 					if (row.Cells[0].Value.ToString().ToLower() == value.ToLower())
 					{
-						row.Selected = true;
+						this.SelectedRow = row;
 						return;
 					}
 				}
@@ -181,6 +180,8 @@ namespace ChequebookManager
 			{
 				components.Dispose();
 			}
+			if (disposing)
+				EventHelper.EntityChanged -= new EventHandler(EventHelper_TemplateCreated);
 			base.Dispose(disposing);
 		}
 		#endregion

@@ -16,13 +16,14 @@ namespace ChequebookManager
         {
             int digit;
             int change = 0;
-            // The cents are read from the digits after '.' in the amount's default string form; if
-            // there is no '.', change stays 0.
-            int index = amount.ToString().IndexOf('.');
+            // The cents are read from the digits after '.' in the amount rounded to the cent and
+            // written in the invariant form; if there is no '.', change stays 0.
+            amount = Math.Round(amount, 2, MidpointRounding.AwayFromZero);
+            int index = amount.ToString(System.Globalization.CultureInfo.InvariantCulture).IndexOf('.');
 
             if (index > 0)
             {
-                string newpaisa = amount.ToString().Substring(index + 1, amount.ToString().Length - index - 1);
+                string newpaisa = amount.ToString(System.Globalization.CultureInfo.InvariantCulture).Substring(index + 1);
                 // A single fraction digit means tenths, so 12.5 gives "5", which is padded to "50"
                 // cents.
                 if (newpaisa.Length < 2)
@@ -210,9 +211,8 @@ namespace ChequebookManager
 
         public static string ToSqlDateTimeString(DateTime date)
         {
-            // The day comes before the month, with no zero padding and a 24-hour clock. ':' is
-            // replaced by the current culture's time separator.
-            return date.ToString("d-M-yyyy H:m:s");
+            // Year, month and day, as every culture reads them, with a 24-hour clock.
+            return date.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static bool loginSuccess = false;

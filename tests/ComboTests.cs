@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ChequebookManager;
 using Infragistics.Win.UltraWinGrid;
@@ -142,5 +143,9 @@ public class ComboTests
             EventHelper.OnEntityChanged(EventHelper.EntityTypes.Template, EventArgs.Empty);
             Assert.Equal(new[] { "1" }, IDs(templates));
         }
+        // A disposed combo no longer listens, so the static event keeps none of them alive.
+        Delegate listeners = (Delegate)typeof(EventHelper).GetField("EntityChanged", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        object[] combos = { checkbooks, closed, payees, templates };
+        Assert.DoesNotContain(listeners == null ? new Delegate[0] : listeners.GetInvocationList(), listener => combos.Contains(listener.Target));
     }
 }

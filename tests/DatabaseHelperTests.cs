@@ -26,6 +26,24 @@ public class DatabaseHelperTests
     }
 
     [Fact]
+    public void AnotherUserWithoutDBPathOpensTheDataFileAlreadyBesideTheProgram()
+    {
+        string data = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "data", "mmschequebookmgr.mdb");
+        Directory.CreateDirectory(Path.GetDirectoryName(data));
+        File.Copy(FreshDatabase(), data, true);
+        Application.UserAppDataRegistry.SetValue("DBPath", "");
+        try
+        {
+            Assert.Empty(Answering(DialogResult.OK, () => Assert.True(DatabaseHelper.Login(""))));
+        }
+        finally
+        {
+            FreshDatabase();
+            File.Delete(data);
+        }
+    }
+
+    [Fact]
     public void AMissingDatabaseFileShowsAnErrorAndLoginFails()
     {
         File.Delete(FreshDatabase());
@@ -162,6 +180,13 @@ public class DatabaseJobTests
         Assert.True(DatabaseHelper.DeleteCheckbook("1"));
         Assert.Equal("Reserve", DatabaseHelper.GetCheckbookList().Tables[0].Rows[0]["Chequebook Name"]);
         Assert.Single(DatabaseHelper.GetCheckbookList().Tables[0].Rows);
+
+        // An insert that breaks a unique index fails and leaves no transaction open for the next one.
+        new app::System.Data.OleDb.OleDbCommand("CREATE UNIQUE INDEX UniqueName ON Checkbook (CheckbookName)", DatabaseHelper.DBConnection).ExecuteNonQuery();
+        Assert.ThrowsAny<Exception>(() => Checkbook("3", "Reserve", "Current", 300, 399));
+        Checkbook("3", "Third", "Current", 300, 399);
+        DatabaseHelper.DBConnection.Close();
+        Assert.Equal("Third", DatabaseHelper.GetCheckbookByID("3").Tables[0].Rows[0]["CheckbookName"]);
     }
 
     [Fact]

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Globalization;
+using System.Threading;
 using System.Text.RegularExpressions;
 using Xunit;
 using ChequebookManager;
@@ -21,6 +23,25 @@ public class UILibTests
         Assert.Equal("***Zero Dollar And Seven Cent Only***", Words(0.07m));
         Assert.Equal("*** Two Thousand Dollar And Zero Cent Only***", Words(2000m));
         Assert.Equal("*** One Million Two Hundred Thirty Four Thousand Five Hundred Sixty Seven Dollar And Eighty Nine Cent Only***", Words(1234567.89m));
+        Assert.Equal("*** Twelve Dollar And Thirty Five Cent Only***", Words(12.345m));
+        InCommaCulture(() => Assert.Equal("*** Twelve Dollar And Fifty Cent Only***", Words(12.5m)));
+    }
+
+    /// <summary>Runs the action under a culture with a decimal comma and '.' between hours and minutes.</summary>
+    private static void InCommaCulture(Action action)
+    {
+        CultureInfo culture = (CultureInfo)CultureInfo.GetCultureInfo("de-DE").Clone();
+        culture.DateTimeFormat.TimeSeparator = ".";
+        CultureInfo previous = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = culture;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = previous;
+        }
     }
 
     [Fact]
@@ -42,7 +63,8 @@ public class UILibTests
     [Fact]
     public void ConversionsGiveTheSqlDateAndMillimetresAndPixels()
     {
-        Assert.Equal("14-12-2026 17:5:3", UILib.ToSqlDateTimeString(new DateTime(2026, 12, 14, 17, 5, 3)));
+        Assert.Equal("2026-12-14 17:05:03", UILib.ToSqlDateTimeString(new DateTime(2026, 12, 14, 17, 5, 3)));
+        InCommaCulture(() => Assert.Equal("2026-03-05 17:05:03", UILib.ToSqlDateTimeString(new DateTime(2026, 3, 5, 17, 5, 3))));
         Assert.Equal(26, UILib.ToMillimeter(100));
         Assert.Equal(38, UILib.ToPixel(10));
         Assert.Equal(10, UILib.ToMillimeter(38));

@@ -154,30 +154,16 @@ namespace Infragistics.Win.UltraWinGrid
     public class UltraGridRow
     {
         private readonly List<UltraGridCell> cells = new List<UltraGridCell>();
-        private readonly Action<UltraGridRow> select;
-        private bool selected;
 
-        internal UltraGridRow(DataRow row, UltraGridBand band, Action<UltraGridRow> select)
+        internal UltraGridRow(DataRow row, UltraGridBand band)
         {
             Row = row;
-            this.select = select;
             foreach (UltraGridColumn column in band.Columns)
                 cells.Add(new UltraGridCell(row, column));
         }
 
         internal DataRow Row { get; private set; }
         public List<UltraGridCell> Cells { get { return cells; } }
-
-        public bool Selected
-        {
-            get { return selected; }
-            set
-            {
-                selected = value;
-                if (value && select != null)
-                    select(this);
-            }
-        }
     }
 
     public class UltraGridLayout
@@ -207,7 +193,7 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         /// <summary>The bound rows in list order; a row already shown keeps its cells and their appearance.</summary>
-        internal List<UltraGridRow> MakeRows(List<UltraGridRow> shown, Action<UltraGridRow> select)
+        internal List<UltraGridRow> MakeRows(List<UltraGridRow> shown)
         {
             Dictionary<DataRow, UltraGridRow> known = new Dictionary<DataRow, UltraGridRow>();
             foreach (UltraGridRow row in shown)
@@ -217,7 +203,7 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 UltraGridRow row;
                 if (!known.TryGetValue(item.Row, out row))
-                    row = new UltraGridRow(item.Row, bands[0], select);
+                    row = new UltraGridRow(item.Row, bands[0]);
                 rows.Add(row);
             }
             return rows;

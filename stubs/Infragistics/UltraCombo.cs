@@ -71,7 +71,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (layout.View == null)
                 return;
             string text = Text;
-            rows = layout.MakeRows(rows, delegate(UltraGridRow row) { SelectedRow = row; });
+            rows = layout.MakeRows(rows);
             selectedRow = null;
             BeginUpdate();
             Items.Clear();

@@ -42,7 +42,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         private void DataChanged()
         {
-            rows = layout.MakeRows(rows, null);
+            rows = layout.MakeRows(rows);
             for (int i = layout.Bands[0].Summaries.Count; i > 0 && SummaryValueChanged != null; i--)
                 SummaryValueChanged(this, new SummaryValueChangedEventArgs());
         }

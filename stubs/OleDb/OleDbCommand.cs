@@ -2,7 +2,6 @@
 // SQL that SQLite does not know is turned into SQLite's; the rest is passed on as it is.
 using System.Collections.Generic;
 using System.Data;
-using System.Globalization;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
@@ -13,14 +12,14 @@ namespace System.Data.OleDb
         internal const string DateFormat = "yyyy-MM-dd HH:mm:ss";
 
         private static readonly Regex Top = new Regex(@"^\s*SELECT\s+TOP\s+(\d+)\s", RegexOptions.IgnoreCase);
-        // The day-first form UILib.ToSqlDateTimeString writes.
-        private static readonly Regex JetDate = new Regex(@"'\d{1,2}-\d{1,2}-\d{4} \d{1,2}:\d{1,2}:\d{1,2}'");
         private static readonly Regex AlterColumn = new Regex(@"^\s*ALTER\s+TABLE\s+(\w+)\s+ALTER\s+COLUMN\s+(\w+)\s+(.+?)\s*$", RegexOptions.IgnoreCase);
         // A column set to itself divided by a number, as the upgrade of the print templates does.
         private static readonly Regex DividedColumn = new Regex(@"(\w+)\s*=\s*(\1\s*/\s*[\d.]+)");
         private static readonly Regex AddBitColumn = new Regex(@"\sADD\s+COLUMN\s+\w+\s+BIT\s*$", RegexOptions.IgnoreCase);
 
         private readonly Match alterColumn;
+        private readonly OleDbConnection connection;
+        private readonly OleDbTransaction transaction;
 
         public OleDbCommand(string cmdText, OleDbConnection connection)
             : this(cmdText, connection, null)
@@ -30,6 +29,8 @@ namespace System.Data.OleDb
         public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction)
         {
             alterColumn = AlterColumn.Match(cmdText);
+            this.connection = connection;
+            this.transaction = transaction;
             Sqlite = new SqliteCommand(ToSqlite(cmdText), connection.Sqlite, transaction == null ? null : transaction.Sqlite);
             Parameters = new OleDbParameterCollection(Sqlite.Parameters);
         }
@@ -43,11 +44,6 @@ namespace System.Data.OleDb
             Match top = Top.Match(sql);
             if (top.Success)
                 sql = "SELECT " + sql.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
-            // Jet stores a date; kept in this sortable form, SQLite reads it back as a DateTime.
-            sql = JetDate.Replace(sql, delegate(Match date)
-            {
-                return "'" + DateTime.ParseExact(date.Value.Trim('\''), "d-M-yyyy H:m:s", CultureInfo.InvariantCulture).ToString(DateFormat) + "'";
-            });
             // Jet stores a fraction put into a whole-number column rounded to the nearest whole number.
             sql = DividedColumn.Replace(sql, "$1=ROUND($2)");
             // A Jet Yes/No column is never empty: rows already there read No.
@@ -56,13 +52,22 @@ namespace System.Data.OleDb
             return sql;
         }
 
+        /// <summary>Like OleDb, a command on a connection with a pending transaction must run in it.</summary>
+        internal void CheckTransaction()
+        {
+            if (connection.Pending != null && connection.Pending != transaction)
+                throw new InvalidOperationException("The command must have the transaction that its connection has pending.");
+        }
+
         public object ExecuteScalar()
         {
+            CheckTransaction();
             return Sqlite.ExecuteScalar();
         }
 
         public int ExecuteNonQuery()
         {
+            CheckTransaction();
             if (!alterColumn.Success)
                 return Sqlite.ExecuteNonQuery();
             RebuildTable(alterColumn.Groups[1].Value, alterColumn.Groups[2].Value, alterColumn.Groups[3].Value);
@@ -123,6 +128,7 @@ namespace System.Data.OleDb
 
         public int Fill(DataSet dataSet)
         {
+            selectCommand.CheckTransaction();
             return new SqliteDataAdapter(selectCommand.Sqlite).Fill(dataSet);
         }
     }

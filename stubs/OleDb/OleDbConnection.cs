@@ -25,6 +25,9 @@ namespace System.Data.OleDb
 
         internal SqliteConnection Sqlite { get; private set; }
 
+        /// <summary>The transaction begun and not yet committed or rolled back.</summary>
+        internal OleDbTransaction Pending { get; set; }
+
         public ConnectionState State { get { return Sqlite.State; } }
 
         public void Open()
@@ -34,19 +37,24 @@ namespace System.Data.OleDb
 
         public void Close()
         {
+            Pending = null;
             Sqlite.Close();
         }
 
         public OleDbTransaction BeginTransaction()
         {
-            return new OleDbTransaction(Sqlite.BeginTransaction());
+            Pending = new OleDbTransaction(this, Sqlite.BeginTransaction());
+            return Pending;
         }
     }
 
     public class OleDbTransaction
     {
-        internal OleDbTransaction(SqliteTransaction transaction)
+        private readonly OleDbConnection connection;
+
+        internal OleDbTransaction(OleDbConnection connection, SqliteTransaction transaction)
         {
+            this.connection = connection;
             Sqlite = transaction;
         }
 
@@ -55,11 +63,13 @@ namespace System.Data.OleDb
         public void Commit()
         {
             Sqlite.Commit();
+            connection.Pending = null;
         }
 
         public void Rollback()
         {
             Sqlite.Rollback();
+            connection.Pending = null;
         }
     }
 
