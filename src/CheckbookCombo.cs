@@ -42,10 +42,10 @@ namespace ChequebookManager
 			// subscribe to the entity changed event so that we can update our 
 			// datasource accordingly
 			EventHelper.EntityChanged += new EventHandler(EventHelper_CheckbookCreated);
-			this.ItemNotInList += new Infragistics.Win.UltraWinGrid.ItemNotInListEventHandler(this.PayeeCombo_ItemNotInList);
+			this.ItemNotInList += new Infragistics.Win.UltraWinGrid.ItemNotInListEventHandler(this.CheckbookCombo_ItemNotInList);
 		}
 
-		private void PayeeCombo_ItemNotInList(object sender, Infragistics.Win.UltraWinEditors.ValidationErrorEventArgs e)
+		private void CheckbookCombo_ItemNotInList(object sender, Infragistics.Win.UltraWinEditors.ValidationErrorEventArgs e)
 		{
 			// An empty entry counts as no selection, so focus is released without a warning.
 			if (this.Text == "")

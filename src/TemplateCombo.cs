@@ -25,10 +25,10 @@ namespace ChequebookManager
 
 			EventHelper.EntityChanged += new EventHandler(EventHelper_TemplateCreated);
 
-			this.ItemNotInList += new ItemNotInListEventHandler(PayeeCombo_ItemNotInList);
+			this.ItemNotInList += new ItemNotInListEventHandler(TemplateCombo_ItemNotInList);
 		}
 
-		void PayeeCombo_ItemNotInList(object sender, Infragistics.Win.UltraWinEditors.ValidationErrorEventArgs e)
+		void TemplateCombo_ItemNotInList(object sender, Infragistics.Win.UltraWinEditors.ValidationErrorEventArgs e)
 		{
 			// Empty text lets focus leave without a message, so the field can be left blank.
 			if (Text == "")
