@@ -45,9 +45,9 @@ namespace ChequebookManager
                         Application.UserAppDataRegistry.SetValue("DBPath", fileName);
                     }
                     string cnnString = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + databaseDir;
-                    OleDbConnection ctnn = new OleDbConnection(cnnString);
-                    ctnn.Open();
-                    DatabaseHelper.currentDBConnection = ctnn;
+                    OleDbConnection cnn = new OleDbConnection(cnnString);
+                    cnn.Open();
+                    DatabaseHelper.currentDBConnection = cnn;
                     return DatabaseHelper.currentDBConnection;
                    
                 }
